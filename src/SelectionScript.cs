@@ -18,7 +18,7 @@ public class SelectionScript : MonoBehaviour {
 	progressDialog.SetActive(false);
 		for(int i = 1;i <= 6;i++)
 		{
-			if(i > PlayerPrefs.GetInt("trackcounter",0) )
+			if(i > PlayerPrefs.GetInt("trackcounter",1) )
 			{
 				GameObject levelLock = new GameObject("level_lock");
 				tk2dSprite sprite = levelLock.AddComponent<tk2dSprite>();
@@ -65,7 +65,7 @@ public class SelectionScript : MonoBehaviour {
 	public void SelectTrack(int trackNum)
 	{
 			Debug.Log( "Selected Track =" + trackNum );
-			if (trackNum <= PlayerPrefs.GetInt ("trackcounter", 0)) {
+			if (trackNum <= PlayerPrefs.GetInt ("trackcounter", 1)) {
 				progressDialog.SetActive(true);
 				GameManager.Instance.currentLevel = trackNum;
 				if (GameManager.Instance.selectedWeather == 1) {

@@ -30,6 +30,8 @@ public class Testing : MonoBehaviour {
 			if (isPointlieInRect(new Vector3(RLTyre.transform.position.x,RLTyre.transform.position.y,RLTyre.transform.position.z)))
 			{
 				Debug.Log("You win !");
+				// A won race opens the next track, and never closes one.
+				PlayerPrefs.SetInt("trackcounter", System.Math.Max(PlayerPrefs.GetInt("trackcounter", 1), GameManager.Instance.currentLevel + 1));
 			}
 		}
 	}
