@@ -25,4 +25,53 @@ public class AdsTests : GameTest
 		ads.ShowBanner();
 		Assert.Equal("", Printed());
 	}
+
+	[Fact]
+	public void FirstInstanceInitializesOnceAndIsKeptAcrossLevels()
+	{
+		string started = Printed();
+		Assert.Contains("AdMob banner gp-admob-banner: SmartBanner at Top", started);
+		Assert.Single(started.Split('\n'), l => l == "Chartboost init gp-chartboost");
+		Assert.Single(started.Split('\n'), l => l == "AdMob interstitial gp-admob-interstitial: load");
+		Assert.Contains("Heyzap start gp-heyzap", started);
+		TordeTra first = TordeTra.Instance;
+		Assert.Equal("UA-gp-tracking", first.googleAnalytics.androidTrackingCode);
+
+		Load(1);
+		Load(0);
+		Assert.Same(first, TordeTra.Instance);
+		Assert.Single(UnityPlayer.objects, o => o.GetComponent<TordeTra>() != null);
+		Assert.DoesNotContain("init", Printed());
+	}
+
+	[Fact]
+	public void LeavingAScreenLogsExitGame()
+	{
+		Tap("OnApplicationPause", 1);
+		Assert.Contains("event: ExitGame / MainMenuScene / Game is Exit", Printed());
+	}
+
+	[Fact]
+	public void LeadboltCallbacksRaiseTheirEventsAndFailuresStopInterstitialsAfterThree()
+	{
+		var stopped = typeof(LeadboltController).GetField("interstitialStopped", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+		typeof(LeadboltController).GetField("interstitialFailedCounter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
+		stopped.SetValue(null, false);
+		LeadboltController leadbolt = new GameObject("Leadbolt").AddComponent<LeadboltController>();
+		int closed = 0, loaded = 0;
+		System.Action onClosed = () => closed++, onLoaded = () => loaded++;
+		LeadboltController.onAdClosedEvent += onClosed;
+		LeadboltController.onAdLoadedEvent += onLoaded;
+
+		LeadboltController.loadAd();
+		leadbolt.onAdLoaded("");
+		leadbolt.onAdClosed("");
+		for (int i = 0; i < 3; i++) leadbolt.onAdFailed("");
+		Assert.False((bool)stopped.GetValue(null));
+		leadbolt.onAdFailed("");
+		Assert.True((bool)stopped.GetValue(null));
+		Assert.Equal((5, 1), (closed, loaded));
+		LeadboltController.onAdClosedEvent -= onClosed;
+		LeadboltController.onAdLoadedEvent -= onLoaded;
+	}
 }
