@@ -9,7 +9,6 @@ using UnityEngine;
 public class GooglePurchase
 {
 	public string productId;
-	public override string ToString() => productId;
 }
 
 public class GoogleSkuInfo

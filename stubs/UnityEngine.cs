@@ -73,7 +73,7 @@ namespace UnityEngine
 					StartCoroutine(c.owner, c.routine);
 				}
 			foreach (GameObject o in objects.Where(o => o.marked).ToList()) o.Remove();
-			foreach (MonoBehaviour b in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.marked).ToList()) b.Remove();
+			foreach (Component c in objects.SelectMany(o => o.components).Where(c => c.marked).ToList()) c.Remove();
 			if (pendingLevel >= 0)
 			{
 				int level = pendingLevel;
@@ -158,7 +158,6 @@ namespace UnityEngine
 
 		internal GameObject Root => transform.parent == null ? this : transform.parent.gameObject.Root;
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		public bool activeSelf => active;
 		public void SetActive(bool value) { active = value; }
 
 		public static GameObject Find(string name) => UnityPlayer.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && !o.marked);
@@ -171,7 +170,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour b && !UnityPlayer.loading && activeInHierarchy) UnityPlayer.Awaken(b);
 			return c;
 		}
-		public Component AddComponent(string className) => AddComponent(Type.GetType("UnityEngine." + className) ?? Type.GetType(className));
+		public Component AddComponent(string className) => AddComponent(Type.GetType("UnityEngine." + className));
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
@@ -305,7 +304,7 @@ namespace UnityEngine
 
 	public class CapsuleCollider : Collider { }
 
-	public enum WrapMode { Default, Once, Loop }
+	public enum WrapMode { Default, Once }
 
 	public class AnimationClip { }
 
