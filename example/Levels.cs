@@ -42,6 +42,8 @@ public static class Levels
 		menu.RateUs = new GameObject("RateUs");
 		new GameObject("RestoreBtn");
 		new GameObject("NewUpdate");
+		// Receives Leadbolt's callbacks from its iOS plug-in.
+		new GameObject("LeadboltController").AddComponent<LeadboltController>();
 	}
 
 	static AdSequence Rotation(bool skipFirst, params AdNetwork[] networks)

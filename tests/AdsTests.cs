@@ -54,21 +54,18 @@ public class AdsTests : GameTest
 	[Fact]
 	public void LeadboltCallbacksRaiseTheirEventsAndFailuresStopInterstitialsAfterThree()
 	{
-		var stopped = typeof(LeadboltController).GetField("interstitialStopped", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-		typeof(LeadboltController).GetField("interstitialFailedCounter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);
-		stopped.SetValue(null, false);
-		LeadboltController leadbolt = new GameObject("Leadbolt").AddComponent<LeadboltController>();
+		System.Reflection.FieldInfo stopped = typeof(LeadboltController).GetField("interstitialStopped", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
 		int closed = 0, loaded = 0;
 		System.Action onClosed = () => closed++, onLoaded = () => loaded++;
 		LeadboltController.onAdClosedEvent += onClosed;
 		LeadboltController.onAdLoadedEvent += onLoaded;
 
 		LeadboltController.loadAd();
-		leadbolt.onAdLoaded("");
-		leadbolt.onAdClosed("");
-		for (int i = 0; i < 3; i++) leadbolt.onAdFailed("");
+		Tap("onAdLoaded");
+		Tap("onAdClosed");
+		for (int i = 0; i < 3; i++) Tap("onAdFailed");
 		Assert.False((bool)stopped.GetValue(null));
-		leadbolt.onAdFailed("");
+		Tap("onAdFailed");
 		Assert.True((bool)stopped.GetValue(null));
 		Assert.Equal((5, 1), (closed, loaded));
 		LeadboltController.onAdClosedEvent -= onClosed;
