@@ -14,7 +14,8 @@ namespace UnityEngine
 	{
 		public static Action<int> buildLevel;
 		public static int loadedLevel = -1;
-		public static float time, deltaTime = 0.1f;
+		internal static float time;
+		public static float deltaTime = 0.1f;
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		public static bool quit;
 		public static readonly List<GameObject> objects = new List<GameObject>();
