@@ -430,7 +430,7 @@ public class TordeTra : MonoBehaviour
 	//Admob Banner
 	public void HideBanner()
 	{
-		if(adMob != null && adMob.bannerView != null && !isAdDisable())
+		if(adMob != null && adMob.bannerView != null)
 		{
 			adMob.bannerView.Hide();
 		}
@@ -445,7 +445,7 @@ public class TordeTra : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Read at call time, so a purchase takes effect on the next show or banner call.
+	/// Read at call time, so a purchase takes effect on the next ad or banner show.
 	/// </summary>
 	public bool isAdDisable() {
 		return PlayerPrefsX.GetBool ("cs_unlock_remove_ads");

@@ -24,6 +24,8 @@ public class AdsTests : GameTest
 		ads.ShowSequence(0);
 		ads.ShowBanner();
 		Assert.Equal("", Printed());
+		ads.HideBanner();
+		Assert.Contains("AdMob banner gp-admob-banner: hide", Printed());
 	}
 
 	[Fact]
