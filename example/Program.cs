@@ -59,5 +59,5 @@ while (!UnityPlayer.quit && (line = Console.ReadLine()) != null)
 	for (int i = 0; i < frames && !UnityPlayer.quit; i++) UnityPlayer.Frame();
 	// A level loaded at the end of the last frame starts before the next line is read.
 	if (UnityPlayer.loadedLevel != level && !UnityPlayer.quit) UnityPlayer.Frame();
-	UnityPlayer.keys.Clear();
+	UnityPlayer.ReleaseKeys();
 }

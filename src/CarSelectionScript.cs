@@ -154,7 +154,10 @@ public class CarSelectionScript : MonoBehaviour {
 	}
 	void OnApplicationPause(bool pauseStatus)
 	{
-		Debug.Log("Game is exit from Selection  scene****************************************************************");
-		TordeTra.Instance.LogEvent("ExitGame", "Selection Car Scene", "Game is Exit", 0);
+		if(pauseStatus)
+		{
+			Debug.Log("Game is exit from Selection  scene****************************************************************");
+			TordeTra.Instance.LogEvent("ExitGame", "Selection Car Scene", "Game is Exit", 0);
+		}
 	}
 }

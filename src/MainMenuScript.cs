@@ -36,7 +36,7 @@ public class MainMenuScript : MonoBehaviour {
 	{
 		if(Application.platform == RuntimePlatform.Android)
 		{
-			if(Input.GetKey(KeyCode.Escape))
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				TordeTra.Instance.ShowSequence(1);
 				ExitDialog.SetActive(true);
@@ -252,8 +252,11 @@ public class MainMenuScript : MonoBehaviour {
 
 	void OnApplicationPause(bool pauseStatus)
 	{
-		Debug.Log("Game is exit from MainMenu  scene****************************************************************");
-		TordeTra.Instance.LogEvent("ExitGame", "MainMenuScene", "Game is Exit", 0);
+		if(pauseStatus)
+		{
+			Debug.Log("Game is exit from MainMenu  scene****************************************************************");
+			TordeTra.Instance.LogEvent("ExitGame", "MainMenuScene", "Game is Exit", 0);
+		}
 	}
 	void Nobtn()
 	{

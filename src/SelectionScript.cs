@@ -213,7 +213,10 @@ public class SelectionScript : MonoBehaviour {
 
 	void OnApplicationPause(bool pauseStatus)
 	{
-		Debug.Log("Game is exit from Selection  scene****************************************************************");
-		TordeTra.Instance.LogEvent("ExitGame", "Selection Track Scene", "Game is Exit", 0);
+		if(pauseStatus)
+		{
+			Debug.Log("Game is exit from Selection  scene****************************************************************");
+			TordeTra.Instance.LogEvent("ExitGame", "Selection Track Scene", "Game is Exit", 0);
+		}
 	}
 }

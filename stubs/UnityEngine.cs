@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal static float time;
 		public static float deltaTime = 0.1f;
 		public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> lastFrameKeys = new HashSet<KeyCode>();
 		public static bool quit;
 		public static readonly List<GameObject> objects = new List<GameObject>();
 		internal static bool loading;
@@ -75,6 +76,7 @@ namespace UnityEngine
 				}
 			foreach (GameObject o in objects.Where(o => o.marked).ToList()) o.Remove();
 			foreach (Component c in objects.SelectMany(o => o.components).Where(c => c.marked).ToList()) c.Remove();
+			lastFrameKeys = new HashSet<KeyCode>(keys);
 			if (pendingLevel >= 0)
 			{
 				int level = pendingLevel;
@@ -101,6 +103,13 @@ namespace UnityEngine
 			if (trigger.collider.enabled) trigger.SendMessage("OnTriggerEnter", other);
 		}
 
+		/// <summary>Lets go of every key held, so that the next one is a new press.</summary>
+		public static void ReleaseKeys()
+		{
+			keys.Clear();
+			lastFrameKeys.Clear();
+		}
+
 		/// <summary>A new run: no objects, no saved prefs, no store purchases.</summary>
 		public static void Reset()
 		{
@@ -110,7 +119,7 @@ namespace UnityEngine
 			ChartboostSDK.CBExternal.initialized = false;
 			posted.Clear();
 			coroutines.Clear();
-			keys.Clear();
+			ReleaseKeys();
 			time = 0;
 			quit = false;
 			loadedLevel = pendingLevel = -1;
@@ -384,7 +393,8 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) => UnityPlayer.keys.Contains(key);
+		/// <summary>Pressed in this frame, not held since the last one.</summary>
+		public static bool GetKeyDown(KeyCode key) => UnityPlayer.keys.Contains(key) && !UnityPlayer.lastFrameKeys.Contains(key);
 	}
 
 	public static class Debug

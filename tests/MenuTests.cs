@@ -53,15 +53,19 @@ public class MenuTests : GameTest
 		Printed();
 		UnityPlayer.keys.Add(KeyCode.Escape);
 		Frames(2);
-		UnityPlayer.keys.Clear();
+		UnityPlayer.ReleaseKeys();
 		Assert.True(Active("ExitDialog"));
+		Assert.Equal("", Printed());
+		UnityPlayer.keys.Add(KeyCode.Escape);
+		Frames(1);
+		UnityPlayer.ReleaseKeys();
 		Assert.Contains("Heyzap show interstitial", Printed());
 		Tap("NoButtonUp");
 		Assert.False(Active("ExitDialog"));
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		UnityPlayer.keys.Add(KeyCode.Escape);
 		Frames(1);
-		UnityPlayer.keys.Clear();
+		UnityPlayer.ReleaseKeys();
 		Assert.False(Active("ExitDialog"));
 
 		Tap("HideUpdateScreen");
