@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class CarSelectionScript : MonoBehaviour {
 	public GameObject progressDialog;
 	public GameObject lockSprite;
-	private bool isFirstTime;
+	private bool isLockHidden;
 	// Use this for initialization
 	void Start () {
 		if(!PlayerPrefsX.GetBool("cs_unlock_police_car")){
@@ -18,9 +18,9 @@ public class CarSelectionScript : MonoBehaviour {
 
 	void Update()
 	{
-		if(PlayerPrefsX.GetBool("cs_unlock_police_car") && !isFirstTime){
+		if(PlayerPrefsX.GetBool("cs_unlock_police_car") && !isLockHidden){
 			lockSprite.SetActive(false);
-			isFirstTime = true;
+			isLockHidden = true;
 		}
 	}
 

@@ -10,7 +10,7 @@ public class SelectionScript : MonoBehaviour {
 	public GameObject MainObject;
 	public GameObject lockSprite;
 
-	private bool isFirstTime;
+	private bool isLockHidden;
 
 	// Use this for initialization
 	void Start () {
@@ -42,9 +42,9 @@ public class SelectionScript : MonoBehaviour {
 	
 }
 	
-	public void SelectWeather(int track)
+	public void SelectWeather(int weather)
 	{
-		GameManager.Instance.selectedWeather = track;
+		GameManager.Instance.selectedWeather = weather;
 		Debug.Log("Selected Weather "+GameManager.Instance.selectedWeather);
 		if(GameManager.Instance.selectedWeather == 2)
 		{
@@ -78,9 +78,9 @@ public class SelectionScript : MonoBehaviour {
 
 	void Update()
 	{
-		if(PlayerPrefsX.GetBool("cs_unlock_cold_weather") && !isFirstTime){
+		if(PlayerPrefsX.GetBool("cs_unlock_cold_weather") && !isLockHidden){
 			lockSprite.SetActive(false);
-			isFirstTime = true;
+			isLockHidden = true;
 		}
 	}
 	
