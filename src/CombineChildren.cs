@@ -23,8 +23,7 @@ public class CombineChildren : MonoBehaviour {
 	{
         MeshFilter filter = (MeshFilter)filters[i];
         Renderer curRenderer = filters[i].renderer;
-		MeshCombineUtility.MeshInstance instance;
-		instance = new MeshCombineUtility.MeshInstance ();
+		MeshCombineUtility.MeshInstance instance = new MeshCombineUtility.MeshInstance ();
         instance.mesh = filter.sharedMesh;
         // Disabled renderers and filters without a mesh are skipped and left visible as they are.
         if (curRenderer != null && curRenderer.enabled && instance.mesh != null) 
